@@ -94,17 +94,17 @@ namespace Mediachase.Commerce.Orders
 
         internal static readonly Dictionary<string, Cart> Carts = new Dictionary<string, Cart>();
         private static int lastId;
+        private readonly string name;
         private bool deleted;
 
         internal Cart(string name)
         {
-            Name = name;
+            this.name = name;
             Id = Interlocked.Increment(ref lastId);
             CustomerId = CustomerContext.Current.CurrentContactId;
         }
 
         public int Id { private set; get; }
-        public string Name { private set; get; }
 
         public PurchaseOrder SaveAsPurchaseOrder()
         {
@@ -122,8 +122,8 @@ namespace Mediachase.Commerce.Orders
         {
             lock (Carts)
             {
-                if (deleted && Carts.ContainsKey(Name) && Carts[Name] == this)
-                    Carts.Remove(Name);
+                if (deleted && Carts.ContainsKey(name) && Carts[name] == this)
+                    Carts.Remove(name);
             }
         }
     }
@@ -232,11 +232,9 @@ namespace Mediachase.MetaDataPlus.Configurator
 {
     public class MetaClass
     {
-        public string Name { private set; get; }
-
         public static MetaClass Load(MetaDataContext context, string name)
         {
-            return new MetaClass { Name = name };
+            return new MetaClass();
         }
     }
 }
