@@ -84,8 +84,7 @@ namespace Minovia.SantanderCommerce.Plugins
 
         public void ProcessSuccessfulTransaction(string acceptUrl, string cancelUrl,SantanderPayment santanderPayment)
         {
-            var cartHelper = new CartHelper(Cart.DefaultName);
-            var currentCart = cartHelper.Cart;
+            var currentCart = CurrentCart;
 
             //transaction wrapper
             using (TransactionScope tScope = new TransactionScope())
