@@ -76,16 +76,11 @@ namespace Minovia.SantanderCommunication.Facade
             {
                 return string.Empty;
             }
-            finally
-            {
-                
-            }
         }
 
         public CreditInformation GetResult(string tokenId)
         {
             GetResultRequest request = new GetResultRequest();
-            GetResultResponse response = new GetResultResponse();
             try
             {
                 request.Token = tokenId;
@@ -95,14 +90,10 @@ namespace Minovia.SantanderCommunication.Facade
             }
             catch (Exception err)
             {
-                CreditInformation response1 = new CreditInformation();
-                response1.ResultCode = -1;
-                response1.ResultMessage = err.Message;
-                return response1;
-            }
-            finally
-            {             
-                
+                CreditInformation response = new CreditInformation();
+                response.ResultCode = -1;
+                response.ResultMessage = err.Message;
+                return response;
             }
         }
 
