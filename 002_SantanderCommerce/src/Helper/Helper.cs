@@ -94,8 +94,7 @@ namespace Minovia.SantanderCommerce.BL
 
 		private static PaymentMethodDto.PaymentMethodParameterRow GetParameterByName(string parameterName)
 		{
-			var systemKeyword = SantanderName;
-			var dtoPaymentMethod = PaymentManager.GetPaymentMethodBySystemName(systemKeyword, SiteContext.Current.LanguageName);
+			var dtoPaymentMethod = PaymentManager.GetPaymentMethodBySystemName(SantanderName, SiteContext.Current.LanguageName);
 			if (dtoPaymentMethod == null)
 			{
 				var className = MethodBase.GetCurrentMethod().Name;

@@ -55,9 +55,9 @@ namespace Minovia.SantanderCommerce.Plugins
 
                 var payments = CurrentCart.OrderForms[0].Payments.ToArray();
 
-                var payPalPaymentMethod = PaymentManager.GetPaymentMethodBySystemName("Santander", SiteContext.Current.LanguageName);
+                var santanderPaymentMethod = PaymentManager.GetPaymentMethodBySystemName(Helper.SantanderName, SiteContext.Current.LanguageName);
 
-                var payment = payments.Where(c => c.PaymentMethodId.Equals(payPalPaymentMethod.PaymentMethod.Rows[0]["PaymentMethodId"])).FirstOrDefault();
+                var payment = payments.Where(c => c.PaymentMethodId.Equals(santanderPaymentMethod.PaymentMethod.Rows[0]["PaymentMethodId"])).FirstOrDefault();
 
                 var santanderPayment = payment as SantanderPayment;
 

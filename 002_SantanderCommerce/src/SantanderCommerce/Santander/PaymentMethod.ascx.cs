@@ -73,7 +73,7 @@ namespace Minovia.SantanderCommerce.Santander
             }
 
             _logger.InfoFormat("Preprocess");
-            var payment = new Santander.Orders.SantanderPayment();
+            var payment = new SantanderPayment();
             var tokenId = service.GetToken(GetCartAmount(cartHelper), cartHelper.Cart.Id.ToString());
             if (string.IsNullOrEmpty(tokenId))
             {
