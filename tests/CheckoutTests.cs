@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Minovia.Tests
 {
-    // J2: the checkout's PreProcess, with the payment method saved as ConfigurePayment writes it.
+    // The checkout's PreProcess, with the payment method saved as ConfigurePayment writes it.
     public class CheckoutTests
     {
         private static readonly Guid PaymentMethodId = Guid.NewGuid();

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Minovia.Tests
 {
-    // J5 against the Santander stand-in; Mono's store certificates have an empty friendly name.
+    // The communication library against the Santander stand-in; Mono's store certificates have an empty friendly name.
     public class CommunicationTests
     {
         internal static ServiceSettings Settings(string password = "secret")

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Minovia.Tests
 {
-    // J1 to J4 over HTTP: the example shop as the host, with the Santander stand-in.
+    // Configuring, checking out, applying at Santander and coming back, over HTTP: the example shop as the host, with the Santander stand-in.
     public class ShopTests
     {
         private const string Config = Web.Shop + "Config.aspx";
